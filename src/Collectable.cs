@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Collectable : MonoBehaviour
+{
+    public string itemName;
+    public int id;
+}
