@@ -168,7 +168,7 @@ public static class Scenes
             + $" zones={string.Join(",", zones.Where(z => z.targetSprite.activeSelf).Select(z => z.name))}"
             + $" view={string.Join(",", new[] { mainCamera, homeCamera }.Where(c => c.enabled).Select(c => c.name))} camera={Position(mainCamera.gameObject)}"
             + $" playing={string.Join(",", song.GetComponentsInChildren<AudioSource>().Where(a => !a.mute).Select(a => a.name))}"
-            + $" dog={Position(dog.gameObject)} heart={Alpha(dog.heart)} black={Alpha(dog.black)} fade={Alpha(darkness)}"
+            + $" dog={Position(dog.gameObject)} sprite={Alpha(dog.gameObject)} walk={Alpha(dog.dogWalk)} heart={Alpha(dog.heart)} black={Alpha(dog.black)} fade={Alpha(darkness)}"
             + $" door={Number(doorImage.color.a)} screen={Number(screen.r)},{Number(screen.g)},{Number(screen.b)},{Number(screen.a)}";
     }
 

@@ -54,7 +54,7 @@ public class Dog : MonoBehaviour
 
                 Color objectColor3 = dogWalk.GetComponent<SpriteRenderer>().color;
                 objectColor3.a = 1f;
-                this.GetComponent<SpriteRenderer>().color = objectColor3;
+                dogWalk.GetComponent<SpriteRenderer>().color = objectColor3;
 
                 Fade();
             }

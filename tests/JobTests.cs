@@ -147,6 +147,8 @@ public class JobTests
         Continue("30");
         Assert.True(Scenes.dog.transform.position.y > 0.15f);
         Assert.Equal(1, Alpha(Scenes.dog.heart));
+        Assert.Equal(0, Alpha(Scenes.dog.gameObject));
+        Assert.Equal(1, Alpha(Scenes.dog.dogWalk));
         Assert.Equal(0, Alpha(Scenes.dog.black));
         Continue("200");
         Assert.True(Alpha(Scenes.dog.black) > 0.9f);
