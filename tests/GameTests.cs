@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // The scenes and the engine's frames are shared, so the tests run one at a time in this one class.
-public class JobTests
+public class GameTests
 {
     static readonly string[] carryBoneToBoneZone = { "15 Horizontal=1", "PickUp", "62 Vertical=-1", "15", "20 Horizontal=-1", "15" };
 
